@@ -76,7 +76,7 @@ namespace Subassembly {
             using (var objCSharpCodePrivoder = new Microsoft.CSharp.CSharpCodeProvider()) {
                 var compilerResult = objCSharpCodePrivoder.CompileAssemblyFromSource(objCSharpCompilerParameter, sourceCodes);
                 if (compilerResult.Errors.HasErrors) {
-                    throw new ApplicationException("Failed to compile assembly from source!" + compilerResult.Errors.ToString());
+                    throw new ApplicationException("Failed to compile assembly from source!" + Environment.NewLine + string.Join(Environment.NewLine, System.Linq.Enumerable.Cast<object>(compilerResult.Errors)));
                 }
             }
         }
