@@ -73,8 +73,8 @@ namespace Subassembly {
             // path.
             var objCSharpCompilerParameter = new System.CodeDom.Compiler.CompilerParameters(assembliesReferenced, outputDLLPath, true);
             objCSharpCompilerParameter.GenerateExecutable = false;
-            using (var objCSharpCodePrivoder = new Microsoft.CSharp.CSharpCodeProvider()) {
-                var compilerResult = objCSharpCodePrivoder.CompileAssemblyFromSource(objCSharpCompilerParameter, sourceCodes);
+            using (var objCSharpCodeProvider = new Microsoft.CSharp.CSharpCodeProvider()) {
+                var compilerResult = objCSharpCodeProvider.CompileAssemblyFromSource(objCSharpCompilerParameter, sourceCodes);
                 if (compilerResult.Errors.HasErrors) {
                     throw new ApplicationException("Failed to compile assembly from source!" + Environment.NewLine + string.Join(Environment.NewLine, System.Linq.Enumerable.Cast<object>(compilerResult.Errors)));
                 }
