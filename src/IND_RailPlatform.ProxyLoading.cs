@@ -69,8 +69,8 @@ namespace Subassembly {
         }
 
         static void CompileCodes(string sourceCodes, string[] assembliesReferenced, string outputDLLPath) {
-            // The third argument is true, so the compiled assembly is written to the given DLL
-            // path.
+            // The third argument includes debug information; the compiled assembly is written to
+            // the given DLL path.
             var objCSharpCompilerParameter = new System.CodeDom.Compiler.CompilerParameters(assembliesReferenced, outputDLLPath, true);
             objCSharpCompilerParameter.GenerateExecutable = false;
             using (var objCSharpCodeProvider = new Microsoft.CSharp.CSharpCodeProvider()) {
